@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// Interaction zone: reports triggerName to the player while on foot.
+/// </summary>
+public class VehicleTrigger : MonoBehaviour 
+{
+	public GameControls player;
+	public string triggerName = string.Empty;
+
+	void OnTriggerEnter(Collider other)
+	{
+		if(other.name == "PlayerMain")
+		{
+			player.SendMessage("onInteractEnter", triggerName);
+		}
+	}
+	
+	/// <summary>
+	/// Leave is sent for any collider that exits, not only "PlayerMain".
+	/// </summary>
+	void OnTriggerExit()
+	{
+		player.SendMessage("onInteractLeave");							
+	}
+}

@@ -1,0 +1,180 @@
+using UnityEngine;
+
+public class ControlScript : MonoBehaviour {
+
+/// <summary>
+/// Empty while the player is on foot.
+/// </summary>
+public string currentVehicle = string.Empty;
+
+//For use in other scripts.
+public static float delta;
+public static float fixedDelta;
+
+public Transform mainCam;
+public static Transform cam;
+private bool automaticShift = true;
+public GameObject title;
+
+public static bool metricUnits;
+
+public Transform hud;
+public Material[] hudBoostMaterials; 
+public static Material[] boostMaterials;
+
+/// <summary>
+/// Height threshold, in world units, for falling out of the level.
+/// </summary>
+public float fallLimit = -300;
+
+public static Transform tireMark;
+
+public Transform tireMarkObject; //Object to spawn
+
+//-----Set up tire marks-----
+public static int tireMarkLength;
+//Variables for default values
+public int tireMarkLengthSet = 100;
+//-----
+public static int tireMarkQuality;
+//Variables for default values
+public int tireMarkQualitySet = 10;
+//-----
+public static int tireMarkTime;
+//Variables for default values
+public int tireMarkTimeSet = 10000;
+//-----
+
+//Acceleration Axis
+public static string accelAxisStatic;
+//Gas Axis
+public static string gasAxisStatic;
+//Brake Axis
+public string brakeAxis = "Brake";
+public static string brakeAxisStatic;
+//Steering Axis
+public string steerAxis = "Horizontal";
+public static string steerAxisStatic;
+//Flip Axis
+public string flipAxis  = "Vertical";
+public static string flipAxisStatic;
+//Roll Axis
+public string rollAxis = "Roll";
+public static string rollAxisStatic;
+//Boost Button
+public static string boostButtonStatic;
+//E-brake Button
+public string ebrakeButton = "EBrake";
+public static string ebrakeButtonStatic;
+//Up Shift Button
+public static string upShiftButtonStatic;
+//Down Shift Button
+public static string downShiftButtonStatic;
+//Camera X Axis
+public string camAxisX = "CameraX";
+public static string camAxisXStatic;
+//Camera Y Axis
+public string camAxisY = "CameraY";
+public static string camAxisYStatic;
+//Change Camera Mode Button
+public static string changeCamModeButtonStatic;
+//Change Camera Position Button
+public static string changeCamPosButtonStatic;
+//Look Back Button
+public static string lookBackButtonStatic;
+
+//Vehicles in scene
+public GameObject IceCreamVan;
+public GameObject Van;
+public GameObject TruckB;
+public GameObject Bus;
+public GameObject car1;
+public GameObject motorCycle;
+public GameObject quadBike;
+public GameObject BikeCross;
+public GameObject BikeScooter;
+//Other objects in scene
+public GameObject GameControls;
+public GameObject DrivingCam;
+public GameObject TruckCam;
+public GameObject PlayerCam;
+//Components to disable/enable
+public string[] PlayerComponents;
+public string[] VehicleComponents;
+
+
+/// <summary>
+/// Names are matched exactly and differ from RespawnVehicle's ("Idle Car" here, "Car1" there); an
+/// unmatched name changes nothing.
+/// </summary>
+public void SetVehicleKinematic(string vName) {
+	if(vName == "IceCreamVan")
+		IceCreamVan.rigidbody.isKinematic = true;
+	else if(vName == "Bus")
+		Bus.rigidbody.isKinematic = true;
+	else if(vName == "TruckB")
+		TruckB.rigidbody.isKinematic = true;
+	else if(vName == "Van")
+		Van.rigidbody.isKinematic = true;
+	else if(vName == "Idle Car")
+		car1.rigidbody.isKinematic = true;
+	else if(vName == "Bike")
+		motorCycle.rigidbody.isKinematic = true;
+	else if(vName == "Quad Bike")
+		quadBike.rigidbody.isKinematic = true;
+	else if(vName == "BikeCross")
+		BikeCross.rigidbody.isKinematic = true;
+	else if(vName == "BikeScooter")
+		BikeScooter.rigidbody.isKinematic = true;
+}
+
+/// <summary>
+/// An unmatched name does nothing; each listed object must carry a VehicleParent or this throws.
+/// </summary>
+public void RespawnVehicle(string vName) {
+	if(vName == "IceCreamVan")
+		IceCreamVan.GetComponent<VehicleParent>().Respawn();
+	else if(vName == "Bus")
+		Bus.GetComponent<VehicleParent>().Respawn();
+	else if(vName == "TruckB")
+		TruckB.GetComponent<VehicleParent>().Respawn();
+	else if(vName == "Van")
+		Van.GetComponent<VehicleParent>().Respawn();
+	else if(vName == "Car1")
+		car1.GetComponent<VehicleParent>().Respawn();
+	else if(vName == "MotorCycle")
+		motorCycle.GetComponent<VehicleParent>().Respawn();
+	else if(vName == "QuadBike")
+		quadBike.GetComponent<VehicleParent>().Respawn();
+	else if(vName == "BikeCross")
+		BikeCross.GetComponent<VehicleParent>().Respawn();
+	else if(vName == "BikeScooter")
+		BikeScooter.GetComponent<VehicleParent>().Respawn();
+}
+
+/// <summary>
+/// Clearing currentVehicle marks that no vehicle is driven; cameras are switched before
+/// GameControls is told, so its handler already sees PlayerCam active.
+/// </summary>
+public void SwitchToPlayerMode() {
+	currentVehicle = string.Empty;
+	TruckCam.active = false;
+	DrivingCam.active = false;
+	PlayerCam.active = true;
+	// SendMessage fails with an error if no component on GameControls has SwitchToPlayerMode.
+	GameControls.SendMessage("SwitchToPlayerMode");
+}
+
+
+void Update() {
+	// Milliseconds scaled by time scale, so at 60 fps and timeScale 1 this is about 16.7; it is 0
+	// while paused.
+	delta = Time.deltaTime * 1000 * Time.timeScale;
+}
+
+
+void FixedUpdate() {
+	// Physics step times 100, so the default 0.02 s step gives 2.
+	fixedDelta = Time.fixedDeltaTime * 100;
+}
+}
