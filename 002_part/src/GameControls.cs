@@ -180,11 +180,6 @@ public class GameControls : MonoBehaviour
 		if (uiMenu != null) {
 			Destroy(uiMenu);
 		}
-		EasyJoystick.On_JoystickMove += On_JoystickMove;
-		EasyJoystick.On_JoystickMoveEnd += On_JoystickMoveEnd;
-		
-		EasyButton.On_ButtonPress += On_ButtonPress;
-		EasyButton.On_ButtonUp += On_ButtonUp;
 		if(car1T != null)
 			car1T.active = false;
 		if(WaterCollBounds != null)
@@ -2876,6 +2871,7 @@ public class GameControls : MonoBehaviour
 					onActivateBikeScooter();	
 				}
 			}
+			cancelRespawnLastVehicle(cVehicle);
 		}
 		
 		// Only acts while canInteract is false.
@@ -3867,7 +3863,7 @@ public class GameControls : MonoBehaviour
 		OnHidePlayerControls();
 		
 		if (GlobalControl != null) {
-			GlobalControl.SendMessage("changeVehicle","Bike1");
+			GlobalControl.SendMessage("changeVehicle","MotorCycle");
 		}
 		if (player != null && playerBikeParent != null) {
 			foreach (Collider c in player.GetComponentsInChildren<CharacterController>()) {
@@ -4440,6 +4436,7 @@ public class GameControls : MonoBehaviour
 	/// and inHelicopter were already false when this is called.
 	/// </summary>
 	void SwitchToPlayerMode(){
+		RespawnLastVehicle(cVehicle);
 		cVehicle = string.Empty;
 		OnHideDrivingControls();
 		if(this.gameObject.name == "PlayerMain")

@@ -103,6 +103,70 @@ public string[] PlayerComponents;
 public string[] VehicleComponents;
 
 
+void Start() {
+	cam = mainCam;
+	boostMaterials = hudBoostMaterials;
+	tireMark = tireMarkObject;
+	tireMarkLength = tireMarkLengthSet;
+	tireMarkQuality = tireMarkQualitySet;
+	tireMarkTime = tireMarkTimeSet;
+	brakeAxisStatic = brakeAxis;
+	steerAxisStatic = steerAxis;
+	flipAxisStatic = flipAxis;
+	rollAxisStatic = rollAxis;
+	ebrakeButtonStatic = ebrakeButton;
+	camAxisXStatic = camAxisX;
+	camAxisYStatic = camAxisY;
+}
+
+/// <summary>
+/// The vehicle under a key of RespawnVehicle's scheme ("Car1", "MotorCycle", ...), or null.
+/// </summary>
+GameObject GetVehicle(string vName) {
+	switch(vName) {
+	case "IceCreamVan": return IceCreamVan;
+	case "Bus": return Bus;
+	case "TruckB": return TruckB;
+	case "Van": return Van;
+	case "Car1": return car1;
+	case "MotorCycle": return motorCycle;
+	case "QuadBike": return quadBike;
+	case "BikeCross": return BikeCross;
+	case "BikeScooter": return BikeScooter;
+	}
+	return null;
+}
+
+/// <summary>
+/// Sent by the boarding sequences: drives the vehicle under that key, releasing the handbrake that
+/// DisableVehicle left on, and tells GameControls to show the drive controls.
+/// </summary>
+public void changeVehicle(string vName) {
+	GameObject vehicle = GetVehicle(vName);
+	if(vehicle == null)
+		return;
+	currentVehicle = vName;
+	vehicle.rigidbody.isKinematic = false;
+	vehicle.SendMessage("OnStopHandBreak");
+	PlayerCam.active = false;
+	if(vName == "Bus" || vName == "TruckB")
+		TruckCam.active = true;
+	else
+		DrivingCam.active = true;
+	GameControls.SendMessage("onSetCurrentVehicle", vName);
+}
+
+/// <summary>
+/// Sent on leaving a road vehicle: sticks released and handbrake on, so it stays where it was left.
+/// </summary>
+public void DisableVehicle() {
+	GameObject vehicle = GetVehicle(currentVehicle);
+	if(vehicle != null) {
+		vehicle.SendMessage("OnLeftJoystickUp");
+		vehicle.SendMessage("OnHandBreak");
+	}
+}
+
 /// <summary>
 /// Names are matched exactly and differ from RespawnVehicle's ("Idle Car" here, "Car1" there); an
 /// unmatched name changes nothing.
