@@ -29,7 +29,7 @@ public class VehicleTests : GameTest
 		Play("stick LDriveJoystick 0 1", "wait 2");
 		Vector3 moved = Car.transform.position - start;
 		Assert.True(moved.x > 5f && moved.z > 5f);
-		Assert.Equal(Obj("PlayerMain").transform.position.x, Obj("playerCarParent").transform.position.x - 0f, 0);
+		Assert.Equal(Obj("playerCarParent").transform.position.x, Obj("PlayerMain").transform.position.x, 2);
 		Assert.False(Obj("BreakLightL").renderer.enabled);
 		Play("stick LDriveJoystick 0.3 -0.8");
 		Assert.True(Obj("BreakLightL").renderer.enabled);
