@@ -124,8 +124,8 @@ public class VehicleTests : GameTest
 		Host.Run(1f);
 		Assert.Equal(boatStart.z, boat.transform.position.z);
 
-		Obj("ControlsGame").SendMessage("onInteractEnter", "BoatTrigger");
-		Play("press EnterVehicleButton", "stick LDriveJoystick 0 1", "wait 2");
+		Play("enter TrafficAndPeds/Block5 PlayerMain", "enter TrafficAndPeds/Block5/Dynamics/Boat/BoatTrigger PlayerMain",
+			"press EnterVehicleButton", "stick LDriveJoystick 0 1", "wait 2");
 		Assert.True(boat.transform.position.z > boatStart.z + 5f);
 		Assert.True(Obj("BoatCam").active);
 		Play("press ExitVehicleButton");

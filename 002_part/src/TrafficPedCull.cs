@@ -81,9 +81,9 @@ public class TrafficPedCull : MonoBehaviour
 		{		
 			foreach(Transform t in gameObject.transform)
 			{
-				// Entering wakes only vehicles and pedestrians. "Dynamics" and "Enemies" are
-				// deactivated on exit but are not re-enabled here.
-				if(t.name == "Vehicles" || t.name == "Peds")
+				// Entering wakes vehicles, pedestrians and dynamics. "Enemies" is deactivated on
+				// exit but is not re-enabled here.
+				if(t.name == "Vehicles" || t.name == "Peds" || t.name == "Dynamics")
 				{
 					foreach(Transform m in t.transform)
 					{	
