@@ -154,6 +154,7 @@ public static class Program
 		return name + ": active " + go.active + ", position " + go.transform.position + ", rotation " + go.transform.rotation
 			+ ", renderer " + (r == null ? "none" : r.enabled ? "on" : "off")
 			+ ", animation " + (a == null || a.currentClip == null ? "none" : a.currentClip)
-			+ (label != null ? ", text \"" + label.Text + "\"" : "");
+			+ (label != null ? ", text \"" + label.Text + "\"" : "")
+			+ (go.rigidbody != null ? ", kinematic " + go.rigidbody.isKinematic : "");
 	}
 }

@@ -176,11 +176,13 @@ public static class Scenes
 		string[] markerNames = { "Informant", "Boss", "Charlie", "Gangster1", "Gangster2", "BigTruck", "Van", "Helli", "Boat" };
 		foreach (string m in markerNames)
 		{
-			GameObject marker = Visible("MissionMarker" + m, markers);
+			// Only the character markers go under MissionMarkers, which every dialogue's end turns on again.
+			bool character = m == "Informant" || m == "Boss" || m == "Charlie" || m.StartsWith("Gangster");
+			GameObject marker = Visible("MissionMarker" + m, character ? markers : null);
 			marker.AddComponent<BoxCollider>();
 			MissionMarker mm = marker.AddComponent<MissionMarker>();
 			mm.player = player;
-			mm.triggerName = m == "Informant" || m == "Boss" || m == "Charlie" || m.StartsWith("Gangster") ? m : string.Empty;
+			mm.triggerName = character ? m : string.Empty;
 			if (mm.triggerName != "Informant" && mm.triggerName != "Boss")
 				Hidden(marker);
 		}
@@ -331,15 +333,16 @@ public static class Scenes
 		RegisterDialogue("Arrest", 6f, null, new Dialogue.Message("PlayerMain", "ShowEndScreen", null, -1f));
 	}
 
-	/// <summary>Every dialogue ends by giving the controls back, then sends its follow-up.</summary>
+	/// <summary>Every dialogue ends by giving the controls back, then sends its follow-up. PlayerMain, the
+	/// one that reads the saved mission, hears the end last, so its marker choices stand.</summary>
 	static void RegisterDialogue(string name, float length, Dialogue.Message[] during, params Dialogue.Message[] followUp)
 	{
 		Dialogue d = new GameObject(name).AddComponent<Dialogue>();
 		d.length = length;
 		if (during != null)
 			d.messages.AddRange(during);
-		d.messages.Add(new Dialogue.Message("PlayerMain", "OnSetPlayDialogue", 0, -1f));
 		d.messages.Add(new Dialogue.Message("ControlsGame", "OnSetPlayDialogue", 0, -1f));
+		d.messages.Add(new Dialogue.Message("PlayerMain", "OnSetPlayDialogue", 0, -1f));
 		d.messages.Add(new Dialogue.Message("ControlsGame", "OnShowPlayerControls", null, -1f));
 		d.messages.AddRange(followUp);
 		Host.RegisterPrefab(name, d.gameObject);

@@ -80,6 +80,7 @@ public class VehicleTests : GameTest
 		Assert.False(Car.rigidbody.isKinematic);
 		Play("wait 6.5");
 		Assert.True(Car.rigidbody.isKinematic);
+		Assert.EndsWith(", kinematic True", Program.Execute("show \"Idle Car\""));
 	}
 
 	[Fact]

@@ -45,6 +45,16 @@ public class WorldTests : GameTest
 	}
 
 	[Fact]
+	public void DialogueEndLeavesTheInformantAndDropOffMarkersHiddenAtMissionTen()
+	{
+		StartCity(10);
+		Assert.Equal(1, Count("dialogue SkipIntro(Clone) ends"));
+		foreach (string marker in new[] { "Informant", "BigTruck", "Van", "Helli", "Boat" })
+			Assert.False(Obj("MissionMarker" + marker).active);
+		Assert.True(Obj("MissionMarkerGangster2").active);
+	}
+
+	[Fact]
 	public void ArrestingCharlieEndsTheStoryAndResetsTheSave()
 	{
 		StartCity(11);
