@@ -14,6 +14,11 @@ public static class Scenes
 		Host.RegisterScene("City", BuildCity);
 		Host.RegisterScene("CityFreeRoam", BuildCity);
 		RegisterPrefabs();
+		// The one-shot cues' clip lengths in seconds; music, loops and the reload play until stopped.
+		string[] cues = { "AirHorn", "ButtonClick", "CarDoorClose", "CarDoorOpen", "CarIgnition", "CarTurnOff", "MarkerEnter", "radioHelp" };
+		float[] seconds = { 1.5f, 0.2f, 1f, 1f, 1.5f, 1f, 1f, 3f };
+		for (int i = 0; i < cues.Length; i++)
+			AudioController.RegisterLength(cues[i], seconds[i]);
 	}
 
 	static GameObject Make(string name, GameObject parent, float x, float y, float z)
@@ -77,8 +82,6 @@ public static class Scenes
 		Make("PlayerCam", null, 27.6f, 6f, -25f);
 		Hidden(Make("DrivingCam", null)).AddComponent<DriveCamera>();
 		Hidden(Make("TruckCam", null)).AddComponent<DriveCamera>();
-		Hidden(Make("HelliCam", null));
-		Hidden(Make("BoatCam", null));
 		Hidden(Make("CutsceneCamera", null));
 
 		GameObject controls = Make("ControlsGame", null);
@@ -134,6 +137,7 @@ public static class Scenes
 		boat.AddComponent<BoxCollider>();
 		boat.AddComponent<BoatControl>();
 		Make("BoatParent", boat, -80f, 1.5f, -700f);
+		Hidden(Make("BoatCam", boat, -80f, 4.5f, -706f));
 		Visible("yatch", boat);
 		GameObject boatTrigger = Make("boatTrigger", boat);
 		boatTrigger.AddComponent<BoxCollider>();
@@ -142,6 +146,7 @@ public static class Scenes
 		helicopter.AddComponent<BoxCollider>();
 		helicopter.AddComponent<HelicopterControl>();
 		Make("HellicopterParent", helicopter, -200f, 4.5f, 100f);
+		Hidden(Make("HelliCam", helicopter, -200f, 7.5f, 94f));
 		Make("Meshes", helicopter).AddComponent<BoxCollider>();
 		Hidden(Make("HeliSounds", helicopter)).AddComponent<AudioSource>();
 		Board(Make("BoardTrigger", helicopter), "HelliTrigger", driveControls);

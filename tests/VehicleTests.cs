@@ -104,6 +104,20 @@ public class VehicleTests : GameTest
 	}
 
 	[Fact]
+	public void OneShotCuesSoundAgainOnceTheirClipHasEnded()
+	{
+		StartCity(2);
+		Board("CarTrigger");
+		Play("click ControlsGame OnBeepHorn", "click ControlsGame OnBeepHorn");
+		Assert.Equal(1, Count("audio play AirHorn"));
+		Play("press ExitVehicleButton", "wait 9");
+		Board("CarTrigger");
+		Assert.Equal(2, Count("audio play CarIgnition"));
+		Play("click ControlsGame OnBeepHorn");
+		Assert.Equal(2, Count("audio play AirHorn"));
+	}
+
+	[Fact]
 	public void MotorcycleGetsItsDriveControls()
 	{
 		StartCity(2);
@@ -138,6 +152,7 @@ public class VehicleTests : GameTest
 		Vector3 heliStart = helicopter.transform.position;
 		Play("enter HelliTrigger PlayerMain", "press EnterVehicleButton", "stick LDriveJoystick 0 1", "stick RDriveJoystick 0 1", "wait 2");
 		Assert.True(helicopter.transform.position.y > heliStart.y + 5f);
+		Assert.True(Obj("HelliCam").transform.position.y > heliStart.y + 5f);
 		Assert.True(helicopter.transform.position.z > heliStart.z + 5f);
 		Play("press ExitVehicleButton", "wait 1.5");
 		Vector3 landed = helicopter.transform.position;
@@ -148,15 +163,19 @@ public class VehicleTests : GameTest
 	}
 
 	[Fact]
-	public void RightDriveStickTurnsTheDrivingCamera()
+	public void DrivingCameraRidesWithTheCarAndTheRightStickTurnsIt()
 	{
 		StartCity(2);
 		Board("CarTrigger");
+		Transform cam = Obj("DrivingCam").transform;
+		Play("stick LDriveJoystick 0 1", "wait 2");
+		Assert.True(Vector3.Distance(Car.transform.position, cam.position) < 10f);
 		Play("stick RDriveJoystick 0.5 0");
-		Quaternion turned = Obj("DrivingCam").transform.rotation;
+		Quaternion turned = Quaternion.Inverse(Car.transform.rotation) * cam.rotation;
 		Assert.Equal(Quaternion.Euler(0f, 90f, 0f).y, turned.y, 3);
 		Play("stick RDriveJoystick 0 1");
-		Assert.Equal(Quaternion.Euler(-45f, 0f, 0f).x, Obj("DrivingCam").transform.rotation.x, 3);
+		turned = Quaternion.Inverse(Car.transform.rotation) * cam.rotation;
+		Assert.Equal(Quaternion.Euler(-45f, 0f, 0f).x, turned.x, 3);
 	}
 
 	[Fact]

@@ -139,7 +139,8 @@ GameObject GetVehicle(string vName) {
 
 /// <summary>
 /// Sent by the boarding sequences: drives the vehicle under that key, releasing the handbrake that
-/// DisableVehicle left on, and tells GameControls to show the drive controls.
+/// DisableVehicle left on, puts its drive camera on it and tells GameControls to show the drive
+/// controls.
 /// </summary>
 public void changeVehicle(string vName) {
 	GameObject vehicle = GetVehicle(vName);
@@ -149,10 +150,14 @@ public void changeVehicle(string vName) {
 	vehicle.rigidbody.isKinematic = false;
 	vehicle.SendMessage("OnStopHandBreak");
 	PlayerCam.active = false;
+	GameObject driveCam = DrivingCam;
 	if(vName == "Bus" || vName == "TruckB")
-		TruckCam.active = true;
-	else
-		DrivingCam.active = true;
+		driveCam = TruckCam;
+	driveCam.active = true;
+	// The camera rides on the vehicle, behind and above the seat, facing forward.
+	driveCam.transform.parent = vehicle.transform;
+	driveCam.transform.localPosition = new Vector3(0f, 4.5f, -6f);
+	driveCam.transform.localEulerAngles = Vector3.zero;
 	GameControls.SendMessage("onSetCurrentVehicle", vName);
 }
 

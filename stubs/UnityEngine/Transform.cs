@@ -9,7 +9,7 @@ namespace UnityEngine
 	{
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
-		internal Vector3 localPosition;
+		public Vector3 localPosition;
 		internal Quaternion localRotation = Quaternion.identity;
 
 		/// <summary>Setting the parent keeps the world pose.</summary>
