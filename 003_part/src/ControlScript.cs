@@ -236,9 +236,9 @@ public void SwitchToPlayerMode() {
 
 
 void Update() {
-	// Milliseconds scaled by time scale, so at 60 fps and timeScale 1 this is about 16.7; it is 0
-	// while paused.
-	delta = Time.deltaTime * 1000 * Time.timeScale;
+	// Milliseconds of the frame time, which is already scaled, so at 60 fps and timeScale 1 this is
+	// about 16.7; it is 0 while paused.
+	delta = Time.deltaTime * 1000;
 }
 
 
