@@ -169,7 +169,7 @@ public static class Scenes
 			TrafficPedCull cull = block.AddComponent<TrafficPedCull>();
 			cull.LocationLabel = location;
 			cull.player = driveControls;
-			Make("TrafficCar", Make("Vehicles", block));
+			Make("TrafficCar", Make("Vehicles", block)).AddComponent<BoxCollider>();
 			Make("Pedestrian", Make("Peds", block));
 			GameObject dynamics = Make("Dynamics", block);
 			Make("Enemies", block);

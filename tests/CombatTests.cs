@@ -27,6 +27,9 @@ public class CombatTests : GameTest
 		Play("wait 3");
 		Assert.True(Obj("RetryButton").active);
 		Assert.True(Obj("FailedText").active);
+		Play("click PlayerMain onRestartGame");
+		Assert.False(Obj("EnemyM1_0").active);
+		Assert.False(Obj("MissionPassed").active);
 	}
 
 	[Fact]

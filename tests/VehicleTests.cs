@@ -21,6 +21,16 @@ public class VehicleTests : GameTest
 	}
 
 	[Fact]
+	public void OnlyThePlayerLeavingTheTriggerTakesTheEnterButtonAway()
+	{
+		StartCity(2);
+		Play("enter TrafficAndPeds/Block1 PlayerMain", "enter CarTrigger PlayerMain", "exit CarTrigger TrafficAndPeds/Block1/Vehicles/TrafficCar");
+		Assert.True(Obj("EnterVehicleButton").active);
+		Play("exit CarTrigger PlayerMain");
+		Assert.False(Obj("EnterVehicleButton").active);
+	}
+
+	[Fact]
 	public void LeftStickDrivesTheCarAndTheBrakeLightsFollowIt()
 	{
 		StartCity(2);

@@ -59,7 +59,7 @@ public class DamageManager : MonoBehaviour
 		else
 		{
 				damage = damage;
-				if(HP < 0)
+				if(HP <= 0)
 					return;
 				if(HitSound.Length > 0 )
 					AudioSource.PlayClipAtPoint(HitSound[UnityEngine.Random.Range(0, HitSound.Length)], transform.position);

@@ -731,7 +731,7 @@ public class GameControls : MonoBehaviour
 			GameObject enemyToRemove = GameObject.Find("EnemyM1_0");
 			GameObject limoToRemove = GameObject.Find("Limo_0");
 			if(enemyToRemove != null)
-				DespawnLimo(enemyToRemove);
+				DespawnItem(enemyToRemove);
 			if(limoToRemove != null)
 				DespawnItem(limoToRemove);
 			missionNumber = 1;
@@ -744,7 +744,7 @@ public class GameControls : MonoBehaviour
 			if(enemyToRemove != null)
 				DespawnItem(enemyToRemove);
 			if(pickupToRemove != null)
-				DespawnPickup(pickupToRemove);
+				DespawnItem(pickupToRemove);
 			missionNumber = 2;
 			Save.SaveInt("missionData",missionNumber);
 		}
@@ -1798,8 +1798,8 @@ public class GameControls : MonoBehaviour
 			Vector3 playerPosition = new Vector3();
 			Quaternion playerRotation = new Quaternion();
 			Vector3 forwardVector = Vector3.zero;
-			playerPosition.x = VanParent.transform.position.x;
-			playerPosition.y = VanParent.transform.position.y;
+			playerPosition.x = VanParent.transform.position.x - 1.8f;
+			playerPosition.y = VanParent.transform.position.y-2.5f;
 			playerPosition.z = VanParent.transform.position.z;
 			playerRotation.x = VanParent.transform.rotation.x;
 			playerRotation.y = VanParent.transform.rotation.y;

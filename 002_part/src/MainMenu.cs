@@ -454,6 +454,10 @@ public class MainMenu : MonoBehaviour
 		{
 			MissionMode.active = false;	
 		}
+		if(SelectModeText != null)
+		{
+			SelectModeText.active = false;	
+		}
 		if(NewGameText != null)
 		{
 			NewGameText.active = false;	

@@ -53,7 +53,8 @@ public class TrafficPedCull : MonoBehaviour
 	
 	void FadeLocationLabel()
 	{
-		StartCoroutine(OnFadeLocationLabel());
+		StopCoroutine("OnFadeLocationLabel");
+		StartCoroutine("OnFadeLocationLabel");
 	}
 	
 	IEnumerator OnFadeLocationLabel()
@@ -61,8 +62,7 @@ public class TrafficPedCull : MonoBehaviour
 		// LocationLabel is used here before any null check, so this coroutine expects the label to
 		// be assigned.
 		LocationLabel.active = true;
-		// The name stays visible for 5 s. Entering again restarts the coroutine, and an older run
-		// can hide the label early.
+		// The name stays visible for 5 s. Entering again stops the older run and starts anew.
 		yield return new WaitForSeconds(5f);
 		if(LocationLabel != null)
 		{

@@ -16,11 +16,11 @@ public class VehicleTrigger : MonoBehaviour
 		}
 	}
 	
-	/// <summary>
-	/// Leave is sent for any collider that exits, not only "PlayerMain".
-	/// </summary>
-	void OnTriggerExit()
+	void OnTriggerExit(Collider other)
 	{
-		player.SendMessage("onInteractLeave");							
+		if(other.name == "PlayerMain")
+		{
+			player.SendMessage("onInteractLeave");							
+		}
 	}
 }

@@ -408,10 +408,10 @@ namespace UnityEngine
 			coroutines.Remove(c);
 		}
 
-		static void StopCoroutines(MonoBehaviour mb)
+		internal static void StopCoroutines(MonoBehaviour mb, string methodName = null)
 		{
 			foreach (Coroutine c in coroutines.ToArray())
-				if (ReferenceEquals(c.owner, mb))
+				if (ReferenceEquals(c.owner, mb) && (methodName == null || c.methodName == methodName))
 					Finish(c);
 		}
 

@@ -214,7 +214,16 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(string methodName)
 		{
-			return StartCoroutine((IEnumerator)Host.FindMethod(GetType(), methodName).Invoke(this, null));
+			Coroutine c = StartCoroutine((IEnumerator)Host.FindMethod(GetType(), methodName).Invoke(this, null));
+			if (c != null)
+				c.methodName = methodName;
+			return c;
+		}
+
+		/// <summary>Stops this script's coroutines that were started under that method name.</summary>
+		public void StopCoroutine(string methodName)
+		{
+			Host.StopCoroutines(this, methodName);
 		}
 	}
 

@@ -116,6 +116,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
+		internal string methodName;
 		internal bool done;
 		internal int yieldFrame;
 		internal double resumeAt;
