@@ -58,7 +58,6 @@ public class DamageManager : MonoBehaviour
 		}
 		else
 		{
-				damage = damage;
 				if(HP <= 0)
 					return;
 				if(HitSound.Length > 0 )
@@ -103,8 +102,8 @@ public class DamageManager : MonoBehaviour
 				
 				for(int x = 0; x < enemy.Length; x++)
 				{
-					// The bool cast skips enemies that Unity has already destroyed.
-					if((bool)enemy[x])
+					// The bool test skips enemies that Unity has already destroyed.
+					if(enemy[x])
 						enemy[x].SendMessage("OnStopAttack");
 				}
 			}

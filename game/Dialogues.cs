@@ -23,7 +23,6 @@ public class Dialogues : MonoBehaviour {
 		// A request is dropped, not queued, while another dialogue runs or the 2 second pause is
 		// active.
 		if (System.Array.IndexOf(dialogueNames, dialogueName) >= 0
-		&& typeof (DialogUI) != null
 		&& DialogUI.ended == true
 		&& !pause) {
 			Instantiate(Resources.Load(dialogueName));

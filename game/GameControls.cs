@@ -758,12 +758,8 @@ public class GameControls : MonoBehaviour
 		// combination not listed does nothing and leaves the player camera on.
 		Vector3 pPos = new Vector3();
 		Vector3 cPos = new Vector3();
-		Vector3 cSpeakerPos = new Vector3();
-		Quaternion cRot = new Quaternion();
 		GameObject targetObject = null;
 		Vector3 targetPosition = new Vector3();
-		Vector3 charlieSpeaker = new Vector3();
-		Vector3 bossSpeaker = new Vector3();
 		Vector3 informantSpeaker = new Vector3();
 		Vector3 meetingSpeaker = new Vector3();
 		Vector3 firstDemoSpeaker = new Vector3();
@@ -4255,8 +4251,7 @@ public class GameControls : MonoBehaviour
 				EnterVehicleButton.active = false;
 			if(ExitVehicleButton != null)
 				ExitVehicleButton.active = false;
-			GameObject Controls = null;
-			Controls = GameObject.Find("ControlsGame");
+			GameObject Controls = GameObject.Find("ControlsGame");
 			foreach(Transform t in Controls.transform){
 				if(t.name == "LPlayerjoystick" || t.name == "RPlayerjoystick"){
 					t.gameObject.active = false;

@@ -12,10 +12,9 @@ public class MissionMarker : MonoBehaviour
 	
 	void OnTriggerEnter(Collider other)
 	{
-		GameObject guiControl = null;
 		// The controls object is looked up by name on every entry, so a GUI object named
 		// "ControlsGame" must exist in the scene.
-		guiControl = GameObject.Find("ControlsGame");
+		GameObject guiControl = GameObject.Find("ControlsGame");
 		
 			
 		// Vehicle checks go by collider name, not triggerName, so any marker that one of these

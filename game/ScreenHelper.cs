@@ -7,9 +7,6 @@ public class ScreenHelper : MonoBehaviour {
     /// </summary>
     public static Vector2 NormalViewPos(Vector2 pos) {
     
-        Vector2 calcPos = new Vector2();
-        
-        calcPos = new Vector2((pos.x*Screen.width),(pos.y*Screen.height));
-		return calcPos;
+		return new Vector2((pos.x*Screen.width),(pos.y*Screen.height));
     }
 }

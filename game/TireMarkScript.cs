@@ -31,7 +31,6 @@ void Update () {
 	// Fading starts only once timer runs out; timer is 0 until Main is called.
 	if(timer <= 0){
 		alph = 0;
-		col = new Color[GetComponent<MeshFilter>().mesh.colors.Length];
 		col = GetComponent<MeshFilter>().mesh.colors;
 		
 		for(int i=0; i < col.Length; i++){
