@@ -11,14 +11,14 @@ public class DamageManager : MonoBehaviour
 	public AudioClip[] HitSound;
 	public GameObject Effect;
 	
-	private UnitHealth h;
+	private UnitHealth unitHealth;
 	private bool playerIsDead;
 	private int playerDamage;
     private static Dictionary<string, int> hl;
 	
 	void Start ()
 	{
-		h = gameObject.GetComponent<UnitHealth>();
+		unitHealth = gameObject.GetComponent<UnitHealth>();
 	}
 	
 	public void ApplyDamage(int damage)
@@ -34,9 +34,9 @@ public class DamageManager : MonoBehaviour
 				if(HP < 0)
 					return;
 				// Hit feedback runs only when clips exist and a UnitHealth was found in Start.
-				if(HitSound.Length > 0 && h != null)
+				if(HitSound.Length > 0 && unitHealth != null)
 				{
-					h.OnDamage("Player", playerDamage, -gameObject.transform.forward);
+					unitHealth.OnDamage("Player", playerDamage, -gameObject.transform.forward);
 					
 					float ang = 0f;
 					UIDamageManager.OnDamage(transform.position, true, ang, true);

@@ -155,9 +155,9 @@ public class GameControls : MonoBehaviour
 	/// <summary>
 	/// Seconds between RespawnLastVehicle being called and the vehicle respawning.
 	/// </summary>
-	private float time = 5.0f;
+	private float respawnDelay = 5.0f;
 	private bool FreeRoamMode;
-	UnitHealth h;
+	UnitHealth unitHealth;
 	bool onTruckMission;
 	bool onVanMission;
 	bool onHelicopterMission;
@@ -217,7 +217,7 @@ public class GameControls : MonoBehaviour
 			// Value meanings are listed at missionNumber. The save is only rewritten at mission
 			// transitions and by ShowEndScreen.
 			missionNumber = Load.LoadInt ("missionData");
-			h = (UnitHealth)this.gameObject.GetComponent(typeof(UnitHealth));
+			unitHealth = (UnitHealth)this.gameObject.GetComponent(typeof(UnitHealth));
 			disableWeapons ();
 			animation.Play("IdleC");
 			if (MySpawnManager.SharedInstance != null) {
@@ -551,9 +551,9 @@ public class GameControls : MonoBehaviour
 		if(!AudioController.IsPlaying ("Intense1")){
 			AudioController.Play("Intense1");
 		}
-		h = (UnitHealth)this.gameObject.GetComponent(typeof(UnitHealth));
-		if(h != null)
-			h.health = 100f;
+		unitHealth = (UnitHealth)this.gameObject.GetComponent(typeof(UnitHealth));
+		if(unitHealth != null)
+			unitHealth.health = 100f;
 		// Cases 1 and 2 advance the mission themselves, from 1 to 2 and from 2 to 3. Cases 4 to 8
 		// save the value the caller already set. Values with no case, such as 3 or 9 and above,
 		// save nothing here and get no timed cleanup.
@@ -676,8 +676,8 @@ public class GameControls : MonoBehaviour
 			case 2:
 				if(missionNumber == 2){
 					
-					Vector3 raa = new Vector3(-232.1259f, 0.05702169f, 1613.304f);
-					MySpawnManager.SharedInstance.SpawnObject(MySpawnManager.SharedInstance.pickups.dollarBills, raa, Quaternion.identity);
+					Vector3 bagPos = new Vector3(-232.1259f, 0.05702169f, 1613.304f);
+					MySpawnManager.SharedInstance.SpawnObject(MySpawnManager.SharedInstance.pickups.dollarBills, bagPos, Quaternion.identity);
 					
 					Vector3 p3 = new Vector3(-258.3888f,-1.128674f,1609.607f);
 					Quaternion rot3 = new Quaternion(0, 0, 0, 0);
@@ -2740,7 +2740,7 @@ public class GameControls : MonoBehaviour
 		// weapon buttons
 		
 		if (weaponEquipped && buttonName == "ShootButton" && this.gameObject.name == "PlayerMain") {
-			// call LuanchWeapon script
+			// call LaunchWeapon
 			LaunchWeapon (CurrentWeapon);
 		}
 		
@@ -4452,26 +4452,26 @@ public class GameControls : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Schedules the respawn "time" seconds out (5 by default) on the vehicle's own handle.
+	/// Schedules the respawn after respawnDelay seconds (5 by default) on the vehicle's own handle.
 	/// cancelRespawnLastVehicle must use the same keys. The boat also gets its trigger back here.
 	/// </summary>
 	void RespawnLastVehicle(string vName){
 		switch (vName) {
 		case "Boat":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				Boat.SendMessage("Respawn"); 
 				onDeActivateBoat1();
 				onEnableBoatTrigger();
 			}, TBoat);
 			break;
 		case "Helicopter":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				Helicopter.SendMessage("Respawn"); 
 				onDeActivateHelicopter();
 			}, THelicopter);
 			break;
 		case "IceCreamVan":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				// Road vehicles respawn through GlobalControl by key, while boat and helicopter
 				// get a direct Respawn message.
 				GlobalControl.SendMessage("RespawnVehicle","IceCreamVan"); 
@@ -4479,49 +4479,49 @@ public class GameControls : MonoBehaviour
 			}, IceCreamVan);
 			break;
 		case "Bus":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				GlobalControl.SendMessage("RespawnVehicle","Bus"); 
 				onDeActivateBus();
 			}, Bus);
 			break;
 		case "TruckB":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				GlobalControl.SendMessage("RespawnVehicle","TruckB"); 
 				onDeActivateTruckB();
 			}, TruckB);
 			break;
 		case "Van":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				GlobalControl.SendMessage("RespawnVehicle","Van"); 
 				onDeActivateVan();
 			}, Van);
 			break;
 		case "Car1":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				GlobalControl.SendMessage("RespawnVehicle","Car1"); 
 				onDeActivateCar1();
 			}, Car1);
 			break;
 		case "MotorCycle":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				GlobalControl.SendMessage("RespawnVehicle","MotorCycle"); 
 				onDeActivateBike1();
 			}, MotorCycle);
 			break;
 		case "QuadBike":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				GlobalControl.SendMessage("RespawnVehicle","QuadBike"); 
 				onDeActivateQuadBike();
 			}, QuadBike);
 			break;
 		case "BikeCross":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				GlobalControl.SendMessage("RespawnVehicle","BikeCross"); 
 				onDeActivateBikeCross();
 			}, BikeCross);
 			break;
 		case "BikeScooter":
-			vp_Timer.In(time, delegate() { 
+			vp_Timer.In(respawnDelay, delegate() { 
 				GlobalControl.SendMessage("RespawnVehicle","BikeScooter"); 
 				onDeActivateBikeScooter();
 			}, BikeScooter);
